@@ -207,7 +207,7 @@ public class MainMenuManager : MonoBehaviour {
     {
 		if (CountOfWatchVideo <= 5) {
 			CountOfWatchVideo++;
-			ADS.wantVideo = true;
+			ADSManager.instance.wantVideo = true;
 		} else {
 			EarnMoneyControl ();
 		}

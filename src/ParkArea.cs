@@ -30,6 +30,7 @@ public class ParkArea : MonoBehaviour {
 	}
 
 	void Update () {
+		ArrowAnimation ();
 		if (!isFinish) {
 			time += Time.deltaTime;
 		}
