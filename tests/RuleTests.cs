@@ -85,5 +85,7 @@ public class RuleTests : Play {
 		Assert.Equal (0, rear.brakeTorque);
 		Do ("set TrafficCar velocity 0,0,2", "move TrafficCar 100 0 15", "wait 0.05");
 		Assert.Equal (0, rear.brakeTorque);
+		Do ("move TrafficCar 100 0 -10", "wait 0.05", "set TrafficCar velocity 0,0,20", "move TrafficCar 100 0 15", "wait 0.02", "set TrafficCar velocity 0,0,5", "wait 0.05");
+		Assert.Equal (0, rear.brakeTorque);
 	}
 }
