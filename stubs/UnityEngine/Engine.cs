@@ -122,7 +122,7 @@ namespace UnityEngine {
 			foreach (Transform child in o.transform) Kill (child.gameObject);
 		}
 
-		static GameObject Root (GameObject o) {
+		internal static GameObject Root (GameObject o) {
 			Transform t = o.transform;
 			while (t.parent) t = t.parent;
 			return t.gameObject;

@@ -25,11 +25,7 @@ namespace UnityEngine {
 		public override string ToString () { return name; }
 
 		public static void Destroy (Object o) { Engine.Destroy (o is Component c ? c.gameObject : (GameObject)o); }
-		public static void DontDestroyOnLoad (Object o) {
-			Transform t = o is Component c ? c.transform : ((GameObject)o).transform;
-			while (t.parent) t = t.parent;
-			t.gameObject.kept = true;
-		}
+		public static void DontDestroyOnLoad (Object o) { Engine.Root (o is Component c ? c.gameObject : (GameObject)o).kept = true; }
 	}
 
 	public class GameObject : Object {
