@@ -110,13 +110,15 @@ public static class Host {
 		}
 	}
 
-	/// An object: where it is, whether it is active, and its components' public fields.
+	/// An object: where it is, whether it is active, and its components' public fields and settable properties.
 	static void ShowObject (GameObject o) {
 		Console.WriteLine (o.name + ": position " + o.transform.position + ", rotation " + o.transform.localEulerAngles + ", " + (o.activeInHierarchy ? "active" : "inactive"));
 		foreach (Component c in o.GetComponents<Component> ()) {
 			if (c is Transform) continue;
-			var fields = c.GetType ().GetFields (BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-			Console.WriteLine ("  " + c.GetType ().Name + ": " + string.Join (", ", fields.Select (f => f.Name + "=" + Describe (f.GetValue (c)))));
+			var flags = BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly;
+			var fields = c.GetType ().GetFields (flags).Select (f => f.Name + "=" + Describe (f.GetValue (c)));
+			var settable = c.GetType ().GetProperties (flags).Where (p => p.SetMethod != null && p.SetMethod.IsPublic);
+			Console.WriteLine ("  " + c.GetType ().Name + ": " + string.Join (", ", fields.Concat (settable.Select (p => p.Name + "=" + Describe (p.GetValue (c))))));
 		}
 	}
 

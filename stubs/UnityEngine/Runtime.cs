@@ -108,7 +108,8 @@ namespace UnityEngine {
 	}
 
 	public class CanvasGroup : Component {
-		public float alpha = 1;
+		float level = 1;
+		public float alpha { get { return level; } set { level = Mathf.Clamp (value, 0, 1); } }
 	}
 
 	public class RangeAttribute : Attribute {
