@@ -57,7 +57,7 @@ public static class Host {
 		}
 	}
 
-	/// An inspector edit or a finger on a button: a public field, dotted for a nested one.
+	/// An inspector edit or a finger on a button: a public field, dotted for a nested one, or a settable property.
 	static void Set (GameObject o, string path, string value) {
 		string[] names = path.Split ('.');
 		foreach (Component c in o.GetComponents<Component> ()) {
@@ -67,12 +67,16 @@ public static class Host {
 				target = f.GetValue (target);
 				f = target.GetType ().GetField (names [i]);
 			}
-			if (f == null) continue;
-			f.SetValue (target, Parse (value, f.FieldType));
+			PropertyInfo p = c.GetType ().GetProperty (path);
+			if (f != null) f.SetValue (target, Parse (value, f.FieldType));
+			else if (Settable (p)) p.SetValue (c, Parse (value, p.PropertyType));
+			else continue;
 			return;
 		}
 		throw new ArgumentException ("no field " + path + " on " + o.name);
 	}
+
+	static bool Settable (PropertyInfo p) { return p != null && p.SetMethod != null && p.SetMethod.IsPublic; }
 
 	static GameObject Find (string name) {
 		GameObject o = GameObject.Find (name) ?? Engine.Objects.Find (g => g.name == name);
@@ -113,12 +117,12 @@ public static class Host {
 	/// An object: where it is, whether it is active, and its components' public fields and settable properties.
 	static void ShowObject (GameObject o) {
 		Console.WriteLine (o.name + ": position " + o.transform.position + ", rotation " + o.transform.localEulerAngles + ", " + (o.activeInHierarchy ? "active" : "inactive"));
+		var flags = BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly;
 		foreach (Component c in o.GetComponents<Component> ()) {
 			if (c is Transform) continue;
-			var flags = BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly;
 			var fields = c.GetType ().GetFields (flags).Select (f => f.Name + "=" + Describe (f.GetValue (c)));
-			var settable = c.GetType ().GetProperties (flags).Where (p => p.SetMethod != null && p.SetMethod.IsPublic);
-			Console.WriteLine ("  " + c.GetType ().Name + ": " + string.Join (", ", fields.Concat (settable.Select (p => p.Name + "=" + Describe (p.GetValue (c))))));
+			var properties = c.GetType ().GetProperties (flags).Where (Settable).Select (p => p.Name + "=" + Describe (p.GetValue (c)));
+			Console.WriteLine ("  " + c.GetType ().Name + ": " + string.Join (", ", fields.Concat (properties)));
 		}
 	}
 
