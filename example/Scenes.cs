@@ -39,7 +39,7 @@ public static class Scenes {
 		menu.NotPressFace = new Color (0.23f, 0.35f, 0.6f);
 		menu.PressFace = new Color (0.4f, 0.4f, 0.4f);
 		menu.NotPressWatchVideo = new Color (1, 0.5f, 0);
-		menu.PressWatchVideo = new Color (0.6f, 0.3f, 0);
+		menu.PressWatchVideo = new Color (0.5f, 0.5f, 0.5f);
 		menu.PressI = new Color (0.2f, 0.2f, 0.2f);
 		menu.NotPressI = new Color (0.9f, 0.9f, 0.9f);
 		menu.BuyedColor = new Color (0, 0.5f, 1);

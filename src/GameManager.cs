@@ -77,6 +77,7 @@ public class GameManager : MonoBehaviour {
 		if (Application.platform == RuntimePlatform.Android) {
 			if (Input.GetKey(KeyCode.Escape))
 			{
+				Time.timeScale = 1;
 				Application.LoadLevel("MainMenu");
 				return;
 			}
@@ -94,6 +95,7 @@ public class GameManager : MonoBehaviour {
 				// lock1 is false only after the button started the horn, so releasing it begins
 				// the fade-out.
 				if(!lock1){
+					lock1 = true;
 					StartCoroutine(muteHornAudio());
 				}
 			}

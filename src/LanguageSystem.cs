@@ -68,7 +68,7 @@ public class LanguageSystem : MonoBehaviour {
 	void CalculateData (string value) {
 		foreach (string branch in Lines) {
 			if (branch.Contains ("[" + value + "]")) {
-				int WordIndex = Lines.IndexOf (branch);
+				int WordIndex = Lines.IndexOf (branch, d1 + 1);
 				if (WordIndex > d1 && WordIndex < d2 ){
 					string TempString = Lines[WordIndex];
 					// Takes the text between the first and last double quote on the line.

@@ -150,6 +150,7 @@ public class MainMenuManager : MonoBehaviour {
 		StartCoroutine (CloseWindow ("Close", Menu.GetComponent<CanvasGroup> ()));
 		StartCoroutine (CloseWindow ("Open", Garage.GetComponent<CanvasGroup> ()));
 		TruckOrder = 0;
+		prevention = CamPos2 = CamPos3 = CamPos4 = CamPos5 = CamPos6 = false;
 		DirectionButtons ("Right");
 		RefreshGarageButtons ();
 		CamPos1 = true;
@@ -338,7 +339,7 @@ public class MainMenuManager : MonoBehaviour {
 			FacebookButtonI.color = PressI;
 		}
 		if (CountOfWatchVideo >= 6) {
-			WatchVideoButton.color = PressFace;
+			WatchVideoButton.color = PressWatchVideo;
 			WatchVideoButtonI.color = PressI;
 		}
 	}

@@ -183,7 +183,7 @@ public class VehicleAI : MonoBehaviour
         // degrees, or 0.45 steer at the default sensitivity.
         float targetAngle = (Mathf.Atan2(steerVector.x, steerVector.z)) * Mathf.Rad2Deg;
         newSteer = Mathf.Clamp(targetAngle * steerSensitivity, -1, 1) * Mathf.Sign(currentSpeed);
-        // While motorTorque is negative the car backs up, so the steer direction is flipped.
+        // While the car backs up under negative motorTorque, the steer direction is flipped.
         if (!reversing)
         {
             steer = newSteer + avoidanceSteer / 2.5f;
@@ -236,8 +236,9 @@ public class VehicleAI : MonoBehaviour
             RR_WheelCollider.motorTorque = MotorFactor * motorTorque;
         }
 
-        // reversing follows the sign of motorTorque even while the speed cap is braking.
-        if (motorTorque < 0)
+        // reversing is set while motorTorque is negative and the car rolls backward, even while the
+        // speed cap is braking.
+        if (motorTorque < 0 && Vector3.Dot(GetComponent<Rigidbody>().velocity, transform.forward) < 0)
         {
             reversing = true;
         }

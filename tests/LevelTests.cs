@@ -57,8 +57,9 @@ public class LevelTests : Play {
 	[Fact]
 	public void L4_TheBackKeyLoadsTheMenu () {
 		Level ();
-		Do ("key Escape", "wait 0.05");
+		Do ("click PauseB open", "key Escape", "wait 0.05");
 		Assert.Equal (0, Scene);
+		Assert.Equal (1, Time.timeScale);
 	}
 
 	[Fact]
@@ -121,6 +122,8 @@ public class LevelTests : Play {
 		Assert.True (front.steerAngle > 0);
 		Do ("move TrafficCar 100 0 8", "wait 0.05");
 		Assert.Equal (-2500, rear.motorTorque);
+		Do ("move TrafficCar 98.5 0 8", "set TrafficCar velocity 0,0,5", "wait 0.2");
+		Assert.True (front.steerAngle < 0);
 		Do ("set TrafficCar velocity 0,0,20", "wait 0.05");
 		Assert.Equal (5000, rear.brakeTorque);
 		Assert.Equal (0, rear.motorTorque);

@@ -12,7 +12,7 @@ public class MenuTests : Play {
 		CultureInfo.CurrentUICulture = new CultureInfo ("fr-FR");
 		Host.Start ();
 		for (int visit = 1; visit <= 2; visit++) {
-			Assert.Equal ("Le garage", Shown ("mainMenu.GarageT"));
+			Assert.Equal ("Garage", Shown ("mainMenu.GarageT"));
 			Assert.Equal ("Missions accomplies :", Shown ("mainMenu.MissionsCompletedT"));
 			Assert.Equal (Menu.SelectedLangColor, Get<Image> ("FrButton").color);
 			Assert.Equal (Menu.UnSelectedLangColor, Get<Image> ("EngButton").color);
@@ -91,6 +91,9 @@ public class MenuTests : Play {
 		Assert.True (Find ("Menu").activeInHierarchy);
 		Assert.False (Find ("Garage").activeInHierarchy);
 		Assert.EndsWith ("ads: banner Bottom shown", Printed.Trim ());
+		Do ("click GarageButton", "wait 1", "click DirectionButtons Right", "wait 0.1", "click GarageBackButton", "click GarageButton", "click BuySelectedButton", "wait 1");
+		Assert.Equal (Menu.CameraPositions [0].position, camera.position);
+		Assert.Equal ("Selected", Shown ("BuyButtonText"));
 	}
 
 	[Fact]
@@ -105,7 +108,7 @@ public class MenuTests : Play {
 		for (int i = 0; i < 7; i++) Do ("click watchVideoButton", "wait 0.1");
 		Assert.Equal (500 + 6 * 250, Money);
 		Assert.Equal (6, Count ("ads: video shown"));
-		Assert.Equal (Menu.PressFace, Get<Image> ("WatchVideoButton").color);
+		Assert.Equal (Menu.PressWatchVideo, Get<Image> ("WatchVideoButton").color);
 		Do ("click LinkGit", "click FreeMoneyBackButton", "click GarageFreeMoneyBackButton", "wait 0.5");
 		Assert.Contains ("url: market://details?id=com.example.truckpark", Printed);
 		Assert.False (Find ("earnMoneyMenu").activeInHierarchy);

@@ -26,6 +26,7 @@ namespace UnityEngine {
 		public static implicit operator Vector3 (N.Vector3 v) { return new Vector3 (v.X, v.Y, v.Z); }
 
 		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
+		public static float Dot (Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 		public static float Angle (Vector3 from, Vector3 to) {
 			float d = from.magnitude * to.magnitude;
 			if (d < 1e-15f) return 0;
