@@ -30,7 +30,7 @@ namespace UnityEngine {
 		public static float Angle (Vector3 from, Vector3 to) {
 			float d = from.magnitude * to.magnitude;
 			if (d < 1e-15f) return 0;
-			return MathF.Acos (Mathf.Clamp ((from.x * to.x + from.y * to.y + from.z * to.z) / d, -1, 1)) * Mathf.Rad2Deg;
+			return MathF.Acos (Mathf.Clamp (Dot (from, to) / d, -1, 1)) * Mathf.Rad2Deg;
 		}
 		public static Vector3 MoveTowards (Vector3 current, Vector3 target, float maxDistanceDelta) {
 			Vector3 d = target - current;
