@@ -16,7 +16,7 @@ public class LanguageSystem : MonoBehaviour {
 		TextAsset Text = Resources.Load (LangSystemPath) as TextAsset;
 		LinesS = Text.text.Split('\n');
 		foreach (string Line in LinesS) {
-			Lines.Add (Line.ToString ());
+			Lines.Add (Line);
 		}
 		
 		//START:REGEX PART
@@ -72,8 +72,7 @@ public class LanguageSystem : MonoBehaviour {
 				if (WordIndex > d1 && WordIndex < d2 ){
 					string TempString = Lines[WordIndex];
 					// Takes the text between the first and last double quote on the line.
-					string returnValue = TempString.Substring (TempString.IndexOf ("\"") + 1 ,TempString.LastIndexOf ("\"") - TempString.IndexOf ("\"") - 1);
-					NewWord = returnValue;
+					NewWord = TempString.Substring (TempString.IndexOf ("\"") + 1 ,TempString.LastIndexOf ("\"") - TempString.IndexOf ("\"") - 1);
 				}
 			}
 		}

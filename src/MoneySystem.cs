@@ -18,8 +18,7 @@ public class MoneySystem : MonoBehaviour {
 
 	public static void MoneyAddRemove(int Amount)
 	{
-		int local_Money = PlayerPrefs.GetInt ("MainMoney");
-		MainMoney = local_Money;
+		MainMoney = PlayerPrefs.GetInt ("MainMoney");
 		MainMoney += Amount;
 		PlayerPrefs.SetInt ("MainMoney", MainMoney);
 		if (Application.loadedLevel == 0) {
