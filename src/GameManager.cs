@@ -19,7 +19,7 @@ public class GameManager : MonoBehaviour {
 	public List<GameObject> Trucks = new List<GameObject>();
 	public GameObject ReadsBuss;
 
-	bool lock1= true;
+	bool hornReleased= true;
 	void Start () {
 		AdmobPlugin.CreateInterstitial ("YOUR_GAME_INTERSTITIAL_AD_UNIT_ID", false);
 		for (int i = 0; i < 6; i++) {
@@ -88,14 +88,14 @@ public class GameManager : MonoBehaviour {
 				if(!HornAudioSorce.isPlaying) {
 					HornAudioSorce.loop = true;
 					HornAudioSorce.Play();
-					lock1 = false;
+					hornReleased = false;
 				}
 			}
 			else{
-				// lock1 is false only after the button started the horn, so releasing it begins
-				// the fade-out.
-				if(!lock1){
-					lock1 = true;
+				// hornReleased is false only after the button started the horn, so releasing it
+				// begins the fade-out.
+				if(!hornReleased){
+					hornReleased = true;
 					StartCoroutine(muteHornAudio());
 				}
 			}
@@ -165,7 +165,7 @@ public class GameManager : MonoBehaviour {
 		for (int i = 0; i < 10; i++) {
 			yield return new WaitForSeconds (0.0089f);
 				HornAudioSorce.volume -= 0.1f;
-				lock1 = true;
+				hornReleased = true;
 			if(i == 9){
 				HornAudioSorce.loop = false;
 				HornAudioSorce.Stop();

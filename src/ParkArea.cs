@@ -23,7 +23,7 @@ public class ParkArea : MonoBehaviour {
 
 	void Start()
 	{
-		lock2 = true;
+		arrowRising = true;
 		if (ADSManager.instance) {
 			ADSManager.instance.GetComponent<ADSManager> ().CreateInterstital ();
 		}
@@ -44,43 +44,43 @@ public class ParkArea : MonoBehaviour {
 		}
 	}
 
-	bool lock1, lock2;
+	bool arrowFalling, arrowRising;
 
 	void ArrowAnimation()
 	{
-		if (lock2) {
+		if (arrowRising) {
 			if (Arrow.transform.position.y < 4f) {
 				Arrow.transform.position = new Vector3 (
 					Arrow.transform.position.x,
 					Mathf.Lerp (Arrow.transform.position.y, Arrow.transform.position.y + 5f, Time.deltaTime * 1.35f),
 					Arrow.transform.position.z);
 			} else {
-				lock2 = false;
-				lock1 = true;
+				arrowRising = false;
+				arrowFalling = true;
 			}
 		}
 
-		if (lock1) {
+		if (arrowFalling) {
 			if (Arrow.transform.position.y > -0.15f) {
 				Arrow.transform.position = new Vector3 (
 					Arrow.transform.position.x,
 					Mathf.Lerp (Arrow.transform.position.y, Arrow.transform.position.y - 5f, Time.deltaTime * 1.35f),
 					Arrow.transform.position.z);
 			} else {
-				lock1 = false;
-				lock2 = true;
+				arrowFalling = false;
+				arrowRising = true;
 			}
 		}
 	}
 
-	bool lock3;
+	bool trailerParked;
 	void DetectTrailer()
 	{
-		if (!lock3) {
+		if (!trailerParked) {
 			if (Triggers [0].isDetect && Triggers [1].isDetect && Triggers [2].isDetect && Triggers [3].isDetect) {
 				isFinish = true;
 				MissionCompleted ();
-				lock3 = true;
+				trailerParked = true;
 			}
 		}
 	}

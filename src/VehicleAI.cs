@@ -65,11 +65,11 @@ public class VehicleAI : MonoBehaviour
     /// <summary>
     /// Set while above the cap, so Brake() leaves the 5000 brake torque from Motor() in place.
     /// </summary>
-    private bool lock1;
+    private bool aboveSpeedCap;
     /// <summary>
     /// Set inside a brake zone; AI() then leaves motorTorque at its last value.
     /// </summary>
-    private bool lock3;
+    private bool torqueLocked;
     #endregion
 
     void Start()
@@ -122,8 +122,8 @@ public class VehicleAI : MonoBehaviour
         CountOfWays = path.Waypoints.Count;
     }
     /// <summary>
-    /// Motor() runs before Brake() because it sets lock1, which Brake() reads. The actuators apply
-    /// the steer and torque AI() computed on the previous frame.
+    /// Motor() runs before Brake() because it sets aboveSpeedCap, which Brake() reads. The
+    /// actuators apply the steer and torque AI() computed on the previous frame.
     /// </summary>
     private void Update()
     {
@@ -195,7 +195,7 @@ public class VehicleAI : MonoBehaviour
 
         // If both inBrakezone and shouldBrake are true, no branch matches and motorTorque keeps
         // its previous value.
-        if (!lock3)
+        if (!torqueLocked)
         {
             if (!inBrakezone && !shouldBrake)
             {
@@ -220,7 +220,7 @@ public class VehicleAI : MonoBehaviour
     {
         if (currentSpeed > m_MaxSpeed)
         {
-            lock1 = true;
+            aboveSpeedCap = true;
             RL_WheelCollider.motorTorque = 0;
             RR_WheelCollider.motorTorque = 0;
             FL_WheelCollider.brakeTorque = 5000;
@@ -230,7 +230,7 @@ public class VehicleAI : MonoBehaviour
         }
         else
         {
-            lock1 = false;
+            aboveSpeedCap = false;
             motorTorque = Mathf.Clamp(motorTorque, -1, 1);
             RL_WheelCollider.motorTorque = MotorFactor * motorTorque;
             RR_WheelCollider.motorTorque = MotorFactor * motorTorque;
@@ -258,7 +258,7 @@ public class VehicleAI : MonoBehaviour
     private void Brake()
     {
         // Skipped while over the cap so the speed-cap brake torque is not overwritten.
-        if (!lock1)
+        if (!aboveSpeedCap)
         {
             brake = Mathf.Clamp(brake, 0f, 1f);
             FL_WheelCollider.brakeTorque = BrakeFactor * brake;
@@ -381,7 +381,7 @@ public class VehicleAI : MonoBehaviour
     {
         if (other.gameObject.tag == "Brakezone")
         {
-            lock3 = true;
+            torqueLocked = true;
             m_MaxSpeed = 11;
             if (!inBrakezone && currentSpeed > 8.7 && currentSpeed < MaxSpeed)
             {
@@ -399,7 +399,7 @@ public class VehicleAI : MonoBehaviour
         {
             brake = 0;
             m_MaxSpeed = MaxSpeed;
-            lock3 = false;
+            torqueLocked = false;
         }
     }
     IEnumerator BeginBrake(float t)
