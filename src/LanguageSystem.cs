@@ -8,8 +8,8 @@ public class LanguageSystem : MonoBehaviour {
 	private List<int> Ranking = new List<int>(); 
 	private string LangSystemPath = "LanguageSystem";
 	private static int WordCount = 34;
-	private int d1,d2;
-	private string NewWord,availableLang;
+	private int blockStart,blockEnd;
+	private string NewWord,selectedLang;
 	
 	void Awake () {
 		
@@ -43,22 +43,22 @@ public class LanguageSystem : MonoBehaviour {
 		Init ();
 	}
 	void Init () {
-		// An unknown language leaves d1 and d2 as they were. At first both are 0, so no line falls
-		// in range.
-		availableLang = PlayerPrefs.GetString ("selectedLang");
-		foreach  (string branch in Languages) {
-			if (branch == availableLang) {
-				// Each language block spans WordCount+2 = 36 lines. For the second language, d1 =
-				// 36 and d2 = 71, so lines 37 to 70 are searched.
-				d1 = Languages.IndexOf (branch) * (WordCount + 2);
-				d2 = d1 + WordCount + 1;
+		// An unknown language leaves blockStart and blockEnd as they were. At first both are 0,
+		// so no line falls in range.
+		selectedLang = PlayerPrefs.GetString ("selectedLang");
+		foreach  (string language in Languages) {
+			if (language == selectedLang) {
+				// Each language block spans WordCount+2 = 36 lines. For the second language,
+				// blockStart = 36 and blockEnd = 71, so lines 37 to 70 are searched.
+				blockStart = Languages.IndexOf (language) * (WordCount + 2);
+				blockEnd = blockStart + WordCount + 1;
 			}
 		}
 	}
 	public string takeData (string word) {
 		Init ();
-		foreach (string branch in Lines) {
-			if (branch.Contains ("[" + word + "]")) {
+		foreach (string line in Lines) {
+			if (line.Contains ("[" + word + "]")) {
 				CalculateData (word);
 			}
 		}
@@ -66,10 +66,10 @@ public class LanguageSystem : MonoBehaviour {
 		return NewWord;
 	}
 	void CalculateData (string value) {
-		foreach (string branch in Lines) {
-			if (branch.Contains ("[" + value + "]")) {
-				int WordIndex = Lines.IndexOf (branch, d1 + 1);
-				if (WordIndex > d1 && WordIndex < d2 ){
+		foreach (string line in Lines) {
+			if (line.Contains ("[" + value + "]")) {
+				int WordIndex = Lines.IndexOf (line, blockStart + 1);
+				if (WordIndex > blockStart && WordIndex < blockEnd ){
 					string TempString = Lines[WordIndex];
 					// Takes the text between the first and last double quote on the line.
 					NewWord = TempString.Substring (TempString.IndexOf ("\"") + 1 ,TempString.LastIndexOf ("\"") - TempString.IndexOf ("\"") - 1);

@@ -386,8 +386,8 @@ public class MainMenuManager : MonoBehaviour {
 
 	void prepareLang()
 	{
-		string preZone = PlayerPrefs.GetString ("selectedLang");
-		switch (preZone) {
+		string selectedLang = PlayerPrefs.GetString ("selectedLang");
+		switch (selectedLang) {
 		case "EN":
 			EngButton.GetComponent<Image> ().color = SelectedLangColor;
 			TrButton.GetComponent<Image> ().color = UnSelectedLangColor;
