@@ -123,32 +123,32 @@ public class MainMenuManager : MonoBehaviour {
 
 	public void MissionsButton()
 	{
-        StartCoroutine (CloseWindow("Open", Missions.GetComponent<CanvasGroup>()));
+        StartCoroutine (FadeWindow("Open", Missions.GetComponent<CanvasGroup>()));
         GameObject.Find("ADS").GetComponent<ADSManager>().HideBanner();
     }
 
     public void MissionsBackButton()
 	{
 		GameObject.Find ("ADS").GetComponent<ADSManager> ().ShowBanner ();
-		StartCoroutine (CloseWindow ("Close", Missions.GetComponent<CanvasGroup> ()));
+		StartCoroutine (FadeWindow ("Close", Missions.GetComponent<CanvasGroup> ()));
 	}
 
 	public void SettingsButton()
 	{
-		StartCoroutine (CloseWindow ("Open", Settings.GetComponent<CanvasGroup> ()));
+		StartCoroutine (FadeWindow ("Open", Settings.GetComponent<CanvasGroup> ()));
 	}
 
 	public void SettingsBackButton()
 	{
-		StartCoroutine (CloseWindow ("Close", Settings.GetComponent<CanvasGroup> ()));
+		StartCoroutine (FadeWindow ("Close", Settings.GetComponent<CanvasGroup> ()));
 	}
 
 	//GARAGE SYSTEM
 
 	public void GarageButton()
 	{
-		StartCoroutine (CloseWindow ("Close", Menu.GetComponent<CanvasGroup> ()));
-		StartCoroutine (CloseWindow ("Open", Garage.GetComponent<CanvasGroup> ()));
+		StartCoroutine (FadeWindow ("Close", Menu.GetComponent<CanvasGroup> ()));
+		StartCoroutine (FadeWindow ("Open", Garage.GetComponent<CanvasGroup> ()));
 		TruckOrder = 0;
 		prevention = CamPos2 = CamPos3 = CamPos4 = CamPos5 = CamPos6 = false;
 		DirectionButtons ("Right");
@@ -179,14 +179,14 @@ public class MainMenuManager : MonoBehaviour {
 
 	public void FreeMoneyButton()
 	{
-		StartCoroutine (CloseWindow ("Open", earnMoneyMenu.GetComponent<CanvasGroup> ()));
+		StartCoroutine (FadeWindow ("Open", earnMoneyMenu.GetComponent<CanvasGroup> ()));
 	}
 
 	public void GooglePlayServices() {}
 
 	public void FreeMoneyBackButton()
 	{
-		StartCoroutine (CloseWindow ("Close", earnMoneyMenu.GetComponent<CanvasGroup> ()));
+		StartCoroutine (FadeWindow ("Close", earnMoneyMenu.GetComponent<CanvasGroup> ()));
 	}
 
 	//EarningMoney
@@ -236,19 +236,19 @@ public class MainMenuManager : MonoBehaviour {
 
 	public void GarageFreeMoneyButton()
 	{
-		StartCoroutine (CloseWindow ("Open", GarageFreeMoneyMenu.GetComponent<CanvasGroup> ()));
+		StartCoroutine (FadeWindow ("Open", GarageFreeMoneyMenu.GetComponent<CanvasGroup> ()));
 	}
 
 	public void GarageFreeMoneyBackButton()
 	{
-		StartCoroutine (CloseWindow ("Close", GarageFreeMoneyMenu.GetComponent<CanvasGroup> ()));
+		StartCoroutine (FadeWindow ("Close", GarageFreeMoneyMenu.GetComponent<CanvasGroup> ()));
 	}
 
 	public void GarageBackButton()
 	{
 		GameObject.Find ("ADS").GetComponent<ADSManager> ().CreateBannerBottom ();
-		StartCoroutine (CloseWindow ("Open", Menu.GetComponent<CanvasGroup> ()));
-		StartCoroutine (CloseWindow ("Close", Garage.GetComponent<CanvasGroup> ()));
+		StartCoroutine (FadeWindow ("Open", Menu.GetComponent<CanvasGroup> ()));
+		StartCoroutine (FadeWindow ("Close", Garage.GetComponent<CanvasGroup> ()));
 	}
 
 	public void DirectionButtons(string type)
@@ -465,7 +465,7 @@ public class MainMenuManager : MonoBehaviour {
 		EarnMoneyControl ();
 	}
 
-	IEnumerator CloseWindow(string type, CanvasGroup canvasGroup)
+	IEnumerator FadeWindow(string type, CanvasGroup canvasGroup)
     {
 		if (type == "Close") {
 			for (int a = 0; a < 20; a++) {
