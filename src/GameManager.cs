@@ -165,7 +165,6 @@ public class GameManager : MonoBehaviour {
 		for (int i = 0; i < 10; i++) {
 			yield return new WaitForSeconds (0.0089f);
 				HornAudioSorce.volume -= 0.1f;
-				hornReleased = true;
 			if(i == 9){
 				HornAudioSorce.loop = false;
 				HornAudioSorce.Stop();
